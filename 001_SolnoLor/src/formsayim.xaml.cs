@@ -1,4 +1,4 @@
-using RalroBex;
+using SolnoLor;
 using System;
 using System.Collections.Generic;
 using System.Linq;

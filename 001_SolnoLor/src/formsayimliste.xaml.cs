@@ -1,4 +1,4 @@
-using SolnoLor.Models;
+using SolnoLor.model;
 using System;
 using System.Data;
 using System.Threading.Tasks;
