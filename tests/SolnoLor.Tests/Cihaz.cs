@@ -1,0 +1,36 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace SolnoLor.Tests
+{
+    /// <summary>
+    /// Starts the Android head as the launcher does, in its own process with its own folder, types
+    /// the given lines and returns what the screen showed.
+    /// </summary>
+    public sealed class Cihaz : IDisposable
+    {
+        public string Klasor { get; } = Directory.CreateTempSubdirectory("solnolor").FullName;
+
+        public string UygulamaKlasoru => Path.Combine(Klasor, "Documents");
+
+        public string Calistir(params string[] satirlar)
+        {
+            var baslat = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "SolnoLorDroid.dll"))
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            };
+            baslat.Environment["HOME"] = Klasor;
+            using var surec = Process.Start(baslat);
+            var cikti = surec.StandardOutput.ReadToEndAsync();
+            foreach (var satir in satirlar) surec.StandardInput.WriteLine(satir);
+            surec.StandardInput.Close();
+            if (!surec.WaitForExit(60000)) { surec.Kill(); throw new TimeoutException(cikti.Result); }
+            return cikti.Result;
+        }
+
+        public void Dispose() => Directory.Delete(Klasor, true);
+    }
+}
