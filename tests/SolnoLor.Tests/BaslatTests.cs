@@ -17,7 +17,7 @@ namespace SolnoLor.Tests
         public void AyarlarKaydedilirVeSonrakiBaslangictaYuklenir()
         {
             using var cihaz = new Cihaz();
-            var ekran = cihaz.Calistir("sec 5", "yaz txtip 127.0.0.1", "yaz txtport 9090", "yaz txtelterminaliadi EL1", "bas Kaydet", "Tamam");
+            var ekran = cihaz.Calistir(Cihaz.Ayarla(9090));
             Assert.Contains("*** Bilgi: Kayıt Yapıldı !", ekran);
 
             ekran = cihaz.Calistir("sec 5");

@@ -14,6 +14,12 @@ namespace SolnoLor.Tests
 
         public string UygulamaKlasoru => Path.Combine(Klasor, "Documents");
 
+        public string DatabaseYol => Path.Combine(UygulamaKlasoru, "SolnoLor.db3");
+
+        /// <summary>Ayarlar typed in: the server at 127.0.0.1 on the given port; back on the main menu.</summary>
+        public static string[] Ayarla(int port, string terminal = "EL1") =>
+            ["sec 5", "yaz txtip 127.0.0.1", "yaz txtport " + port, "yaz txtelterminaliadi " + terminal, "bas Kaydet", "Tamam", "geri"];
+
         public string Calistir(params string[] satirlar)
         {
             var baslat = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "SolnoLorDroid.dll"))
