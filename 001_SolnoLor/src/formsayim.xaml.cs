@@ -71,8 +71,10 @@ namespace SolnoLor
             Stok stokbilgi = null;
             if (txtara.Text.StartsWith("?")) //Stok Numarasına göre arama
             {
-                // Text after "?" is the stock number, e.g. "?125" looks up stokno 125.
-                bilgi = await App.database.con2.Table<Sayim>().FirstOrDefaultAsync(stok => stok.stokno == int.Parse(txtara.Text.Replace("?", "")));
+                // Text after "?" is the stock number, e.g. "?125" looks up stokno 125. It is parsed
+                // before the query, which cannot call int.Parse.
+                int stokno = int.Parse(txtara.Text.Replace("?", ""));
+                bilgi = await App.database.con2.Table<Sayim>().FirstOrDefaultAsync(stok => stok.stokno == stokno);
             }
             else //Barkoda göre arama
             {
@@ -105,7 +107,8 @@ namespace SolnoLor
             {
                 if (txtara.Text.StartsWith("?")) //Stok Numarasına göre arama
                 {
-                    stokbilgi = await App.database.con2.Table<Stok>().FirstOrDefaultAsync(stok => stok.stokno == int.Parse(txtara.Text.Replace("?", "")));
+                    int stokno = int.Parse(txtara.Text.Replace("?", ""));
+                    stokbilgi = await App.database.con2.Table<Stok>().FirstOrDefaultAsync(stok => stok.stokno == stokno);
                 }
                 else //Barkoda göre arama
                 {
@@ -207,7 +210,7 @@ namespace SolnoLor
             tarayici.DelayBetweenContinuousScans = 1000;
             tarayici.DelayBetweenAnalyzingFrames = 1000;
             tarayici.AutoRotate = true;
-            scanPage = new ZXingScannerPage(null, null);
+            scanPage = new ZXingScannerPage(tarayici, null);
 
             scanPage.OnScanResult += (result) =>
                 {
