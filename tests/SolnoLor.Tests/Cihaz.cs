@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
+using SQLite;
 
 namespace SolnoLor.Tests
 {
@@ -19,6 +21,16 @@ namespace SolnoLor.Tests
         /// <summary>Ayarlar typed in: the server at 127.0.0.1 on the given port; back on the main menu.</summary>
         public static string[] Ayarla(int port, string terminal = "EL1") =>
             ["sec 5", "yaz txtip 127.0.0.1", "yaz txtport " + port, "yaz txtelterminaliadi " + terminal, "bas Kaydet", "Tamam", "geri"];
+
+        /// <summary>Ayarlar, then Stokları Getir from the server's stand-in; back on the main menu.</summary>
+        public static string[] StoklariGetir(int port) =>
+            [.. Ayarla(port), "sec 3", "bas Getir", "Evet", "Tamam", "geri"];
+
+        public List<T> Tablo<T>() where T : new()
+        {
+            using var db = new SQLiteConnection(DatabaseYol);
+            return db.Table<T>().ToList();
+        }
 
         public string Calistir(params string[] satirlar)
         {

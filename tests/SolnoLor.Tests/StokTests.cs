@@ -5,31 +5,25 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text.Json;
 using SolnoLor.Sunucu;
-using SQLite;
 using Xunit;
 
 namespace SolnoLor.Tests
 {
     public class StokTests
     {
-        static (int stok, int sayim) Say(Cihaz cihaz)
-        {
-            using var db = new SQLiteConnection(cihaz.DatabaseYol);
-            return (db.Table<Stok>().Count(), db.Table<Sayim>().Count());
-        }
+        static (int stok, int sayim) Say(Cihaz cihaz) => (cihaz.Tablo<Stok>().Count, cihaz.Tablo<Sayim>().Count);
 
         [Fact]
         public void StoklariGetirStoklariYazarSayimlariSiler()
         {
             using var sunucu = new Sunucu();
             using var cihaz = new Cihaz();
-            var ekran = cihaz.Calistir([.. Cihaz.Ayarla(sunucu.Port), "sec 3", "bas Getir", "Evet", "Tamam", "geri",
+            var ekran = cihaz.Calistir([.. Cihaz.StoklariGetir(sunucu.Port),
                 "sec 1", "yaz txtara 8690001000011", "tamam txtara", "yaz stokadet 3", "tamam stokadet"]);
             Assert.Contains("*** Bilgi: Stoklar Alındı !", ekran);
             Assert.Contains("Alınan Stok: 5  /  5", ekran);
-            using (var db = new SQLiteConnection(cihaz.DatabaseYol))
-                Assert.Equal(new[] { "ÇAY 1 KG", "TOZ ŞEKER 5 KG", "TÜRK KAHVESİ 100 GR", "PİL AA 4LÜ", "SU 0,5 LT" },
-                    db.Table<Stok>().OrderBy(s => s.stokno).ToList().Select(s => s.adi));
+            Assert.Equal(new[] { "ÇAY 1 KG", "TOZ ŞEKER 5 KG", "TÜRK KAHVESİ 100 GR", "PİL AA 4LÜ", "SU 0,5 LT" },
+                cihaz.Tablo<Stok>().OrderBy(s => s.stokno).Select(s => s.adi));
             Assert.Equal((5, 1), Say(cihaz));
 
             cihaz.Calistir("sec 3", "bas Getir", "Hayır");
@@ -49,7 +43,7 @@ namespace SolnoLor.Tests
                 new SayimSatiri { elterminaliadi = "EL2", stokno = "101", barkod = "8690001000011", kod = "CAY-01", adi = "ÇAY 1 KG", adet = 7 },
             }));
             using var cihaz = new Cihaz();
-            var ekran = cihaz.Calistir([.. Cihaz.Ayarla(sunucu.Port), "sec 3", "bas Getir", "Evet", "Tamam", "geri",
+            var ekran = cihaz.Calistir([.. Cihaz.StoklariGetir(sunucu.Port),
                 "sec 1", "yaz txtara 8690001000011", "tamam txtara", "yaz stokadet 3", "tamam stokadet",
                 "yaz txtara ZY4420", "tamam txtara", "yaz stokadet 2.5", "bas Kaydet", "geri",
                 "sec 4", "bas Yükle", "Evet", "Tamam"]);
