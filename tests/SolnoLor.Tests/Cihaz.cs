@@ -18,9 +18,9 @@ namespace SolnoLor.Tests
 
         public string DatabaseYol => Path.Combine(UygulamaKlasoru, "SolnoLor.db3");
 
-        /// <summary>Ayarlar typed in: the server at 127.0.0.1 on the given port; back on the main menu.</summary>
-        public static string[] Ayarla(int port, string terminal = "EL1") =>
-            ["sec 5", "yaz txtip 127.0.0.1", "yaz txtport " + port, "yaz txtelterminaliadi " + terminal, "bas Kaydet", "Tamam", "geri"];
+        /// <summary>Ayarlar typed in: the server at 127.0.0.1 on the given port, terminal EL1; back on the main menu.</summary>
+        public static string[] Ayarla(int port) =>
+            ["sec 5", "yaz txtip 127.0.0.1", "yaz txtport " + port, "yaz txtelterminaliadi EL1", "bas Kaydet", "Tamam", "geri"];
 
         /// <summary>Ayarlar, then Stokları Getir from the server's stand-in; back on the main menu.</summary>
         public static string[] StoklariGetir(int port) =>
