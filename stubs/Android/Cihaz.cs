@@ -136,10 +136,10 @@ namespace Android.App
             return string.Join(" | ", Altlar(hucre.View).OfType<Label>().Select(l => l.Text).Where(m => !string.IsNullOrEmpty(m)));
         }
 
-        // Visible views in order; a list's header comes before its rows, which Satir draws.
         static IEnumerable<View> Gorunenler(Page sayfa) =>
             sayfa is ContentPage icerik ? Altlar(icerik.Content) : Enumerable.Empty<View>();
 
+        // Visible views in order; a list's header comes before its rows, which Satir draws.
         static IEnumerable<View> Altlar(View gorunum)
         {
             if (gorunum == null || !gorunum.IsVisible) yield break;
