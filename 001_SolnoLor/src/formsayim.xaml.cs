@@ -72,9 +72,9 @@ namespace SolnoLor
             if (txtara.Text.StartsWith("?")) //Stok Numarasına göre arama
             {
                 // Text after "?" is the stock number, e.g. "?125" looks up stokno 125. It is parsed
-                // before the query, which cannot call int.Parse.
-                int stokno = int.Parse(txtara.Text.Replace("?", ""));
-                bilgi = await App.database.con2.Table<Sayim>().FirstOrDefaultAsync(stok => stok.stokno == stokno);
+                // before the query, which cannot call int.Parse; text that is no number finds nothing.
+                if (int.TryParse(txtara.Text.Replace("?", ""), out int stokno))
+                    bilgi = await App.database.con2.Table<Sayim>().FirstOrDefaultAsync(stok => stok.stokno == stokno);
             }
             else //Barkoda göre arama
             {
@@ -107,8 +107,8 @@ namespace SolnoLor
             {
                 if (txtara.Text.StartsWith("?")) //Stok Numarasına göre arama
                 {
-                    int stokno = int.Parse(txtara.Text.Replace("?", ""));
-                    stokbilgi = await App.database.con2.Table<Stok>().FirstOrDefaultAsync(stok => stok.stokno == stokno);
+                    if (int.TryParse(txtara.Text.Replace("?", ""), out int stokno))
+                        stokbilgi = await App.database.con2.Table<Stok>().FirstOrDefaultAsync(stok => stok.stokno == stokno);
                 }
                 else //Barkoda göre arama
                 {

@@ -41,10 +41,11 @@ namespace SolnoLor.Tests
             var ekran = cihaz.Calistir([.. Cihaz.StoklariGetir(sunucu.Port), "sec 1",
                 "bas |||", "Tamam",
                 "yaz txtara 0000", "bas |||", "Tamam",
+                "yaz txtara ?abc", "bas |||", "Tamam",
                 "yaz txtara 8690001000011", "bas |||", "yaz stokadet -1", "bas Kaydet", "Tamam",
                 "yaz stokadet üç", "bas Kaydet", "Tamam"]);
             Assert.Contains("*** Hata: Lütfen Birşeyler Yazın !", ekran);
-            Assert.Contains("*** Hata: Stok Kartı Bulunamadı !", ekran);
+            Assert.Equal(2, ekran.Split("*** Hata: Stok Kartı Bulunamadı !").Length - 1);
             Assert.Contains("*** Hata: Lütfen 0' dan Büyük Sayı Giriniz", ekran);
             Assert.Contains("*** Hata: Lütfen Geçerli Sayı Giriniz", ekran);
             Assert.Empty(cihaz.Tablo<Sayim>());
