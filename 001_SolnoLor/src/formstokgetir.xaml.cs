@@ -37,6 +37,11 @@ namespace SolnoLor
 
                 var content = await genelayar.client.PostAsync(genelayar.yol + "sayimliste", null);
                 gelen = content.Content.ReadAsStringAsync().Result;
+                // The server's reply is read as a JSON list of gelenstok; Ekle writes from this
+                // field. An error status, or a reply that is no such list, goes to the catch below
+                // and the stock and counts are kept.
+                content.EnsureSuccessStatusCode();
+                liste = JsonConvert.DeserializeObject<List<SolnoLor.model.gelenstok>>(gelen) ?? throw new JsonSerializationException("Stok Listesi Boş Geldi");
             }
             catch (Exception ex)
             {
@@ -51,9 +56,6 @@ namespace SolnoLor
             }
             else
             {
-                // The server's reply is read as a JSON list of gelenstok; Ekle writes from this
-                // field.
-                liste = JsonConvert.DeserializeObject<List<SolnoLor.model.gelenstok>>(gelen);
                 IsBusy = false;
                 lblbilgi.Text = "Gelen Stok: (" + liste.Count.ToString() + ")";
                 await Ekle();

@@ -55,6 +55,20 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
+        public void SunucuHataVerirseStoklarVeSayimlarKalir()
+        {
+            using var sunucu = new Sunucu();
+            using var bozuk = new Sunucu("/sayimliste");
+            using var cihaz = new Cihaz();
+            var ekran = cihaz.Calistir([.. Cihaz.StoklariGetir(sunucu.Port),
+                "sec 1", "yaz txtara 8690001000011", "tamam txtara", "yaz stokadet 3", "tamam stokadet", "geri",
+                .. Cihaz.Ayarla(bozuk.Port), "sec 3", "bas Getir", "Evet", "Tamam"]);
+            Assert.Contains("*** Hata: Hata Oluştu !\nResponse status code does not indicate success: 500", ekran);
+            Assert.EndsWith("=== Stokları Getir ===\n[Getir]\n", ekran);
+            Assert.Equal((5, 1), Say(cihaz));
+        }
+
+        [Fact]
         public void SunucuYoksaHataGosterirGetirYineBasilir()
         {
             var dinleyici = new TcpListener(IPAddress.Loopback, 0);

@@ -13,9 +13,15 @@ namespace SolnoLor.Tests
         public int Port { get; }
         readonly WebApplication app;
 
-        public Sunucu()
+        /// <param name="hataliYol">A path such as "/sayimsil" that answers 500, as a server in trouble would.</param>
+        public Sunucu(string hataliYol = null)
         {
             app = MagazaSunucusu.Olustur(0, SayimDosyasi);
+            app.Use(async (istek, sonraki) =>
+            {
+                if (istek.Request.Path == hataliYol) istek.Response.StatusCode = 500;
+                else await sonraki();
+            });
             app.StartAsync().Wait();
             Port = new Uri(app.Urls.First()).Port;
         }
