@@ -30,18 +30,17 @@ namespace SolnoLor
             }
 
             // Clearing comes first so the uploads below replace this terminal's earlier counts on
-            // the server rather than add to them.
-            await SayimSil();
+            // the server rather than add to them; if it fails, nothing is uploaded.
+            if (await SayimSil() == false) { return; }
 
-            await GonderStok();
-
-
-            await DisplayAlert("Bilgi", "Sayımlar Gönderildi !", "Tamam");
+            // Success is shown only when every row was sent.
+            if (await GonderStok())
+                await DisplayAlert("Bilgi", "Sayımlar Gönderildi !", "Tamam");
 
        
            
         }
-        private async Task SayimSil()
+        private async Task<bool> SayimSil()
         {
             IsBusy = true;
             bool hata = false;
@@ -62,6 +61,7 @@ namespace SolnoLor
 
                 var content = await genelayar.client.PostAsync(genelayar.yol + "sayimsil", cont);
                 gelen = content.Content.ReadAsStringAsync().Result;
+                content.EnsureSuccessStatusCode();
             }
             catch (Exception ex)
             {
@@ -75,13 +75,15 @@ namespace SolnoLor
 
             }
             IsBusy = false;
+            return !hata;
         }
 
 
-        private async Task GonderStok()
+        private async Task<bool> GonderStok()
         {
             IsBusy = true;
             bool hata = false;
+            bool gonderildi = true;
             // Rows go out in barcode order.
             var alliste = await App.database.con2.Table<Sayim>().OrderBy(s => s.barkod).ToListAsync();
             string al = "";
@@ -108,6 +110,8 @@ namespace SolnoLor
 
                     var content = await genelayar.client.PostAsync(genelayar.yol + "sayimstokal", cont);
                     al = content.Content.ReadAsStringAsync().Result;
+                    // An error status is a failed item too.
+                    content.EnsureSuccessStatusCode();
                 }
                 catch (Exception ex)
                 {
@@ -117,6 +121,7 @@ namespace SolnoLor
                 // A failed item is reported and the loop moves on to the next one.
                 if (hata)
                 {
+                    gonderildi = false;
                     IsBusy = false;
                     await DisplayAlert("Hata", "Hata Oluştu !\n" + al, "Tamam");
 
@@ -126,6 +131,7 @@ namespace SolnoLor
                 lblbilgi.Text = "Gönderilen Stok: " + adet.ToString() + "  /  " + alliste.Count();
             }
             IsBusy = false;
+            return gonderildi;
         }
 
 

@@ -69,6 +69,18 @@ namespace SolnoLor.Tests
         }
 
         [Fact]
+        public void SayimGonderilemezseBasariDenmez()
+        {
+            using var sunucu = new Sunucu("/sayimstokal");
+            using var cihaz = new Cihaz();
+            var ekran = cihaz.Calistir([.. Cihaz.StoklariGetir(sunucu.Port),
+                "sec 1", "yaz txtara 8690001000011", "tamam txtara", "yaz stokadet 3", "tamam stokadet", "geri",
+                "sec 4", "bas Yükle", "Evet", "Tamam"]);
+            Assert.Contains("*** Hata: Hata Oluştu !", ekran);
+            Assert.DoesNotContain("Sayımlar Gönderildi", ekran);
+        }
+
+        [Fact]
         public void SunucuYoksaHataGosterirGetirYineBasilir()
         {
             var dinleyici = new TcpListener(IPAddress.Loopback, 0);
