@@ -20,9 +20,10 @@ namespace SolnoLor
         {
             dbPath = _dbPath;
 
-            // Not awaited: the constructor returns before the tables exist, and an error in Init
-            // is not seen here.
-            Init(dbPath);
+            // Waits for the tables, so no query runs before they exist and an error in Init is
+            // thrown here. App builds this on a worker thread, where Init's awaits do not need the
+            // main thread.
+            Init(dbPath).Wait();
           
         }
 
